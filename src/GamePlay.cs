@@ -676,8 +676,8 @@ public class GamePlay : MonoBehaviour
 		int inc = 1;
 		float speed = fastCounterSpeed;
 		
-		// Values up to 10 count by 1; larger ones count by 20 so long totals finish quickly. The
-		// loop always waits fastCounterSpeed, so slowCounterSpeed has no effect on timing.
+		// Values up to 10 count by 1 at the slow pace; larger ones count by 20 so long totals finish
+		// quickly.
 		if (value <= 10)
 		{
 			speed = slowCounterSpeed;
@@ -697,7 +697,7 @@ public class GamePlay : MonoBehaviour
 				counter.text = current.ToString();
 				
 				current += inc;
-				yield return new WaitForSeconds(fastCounterSpeed);
+				yield return new WaitForSeconds(speed);
 			}
 
 			// Overwrites any overshoot from the step of 20, so 45 shows 0, 20, 40, then 45.
@@ -745,9 +745,7 @@ public class GamePlay : MonoBehaviour
 
 		if (isButton) // button
 		{
-			// GetComponentInChildren also searches the object itself, so this can return the
-			// button's own RectTransform.
-			LeanTween.textAlpha(rTransform.GetComponentInChildren<RectTransform>(), 1f, time);
+			LeanTween.textAlpha(rTransform.GetComponentInChildren<Text>().rectTransform, 1f, time);
 		}
 	}
 	#endregion

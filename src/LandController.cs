@@ -195,7 +195,7 @@ public class LandController : BaseController {
 	}
 
 	void CheckPlayerOutOfView() {
-		float lowerBound = this.cam.getLowerBound();
+		float lowerBound = this.cam.getLowerBound(this.transform.position);
 
 		// The vehicle is lost once it trails more than 1.2 units behind the camera's lower edge.
 		if (lowerBound > this.transform.position.z + 1.2f) {
@@ -248,7 +248,7 @@ public class LandController : BaseController {
 		for (int i = 0; i < cannonObjects.Length; i++) {
 			// check, if cannon is movable throw this upgrade
 			if (this.isCannonMovable(i)) {
-				Quaternion cannonRotation = Quaternion.LookRotation(cannonDirections[0]);
+				Quaternion cannonRotation = Quaternion.LookRotation(cannonDirections[i]);
 				cannonRotation = Quaternion.Euler(0, cannonRotation.eulerAngles.y, 0);
 				
 				cannonObjects[i].rotation = cannonRotation;

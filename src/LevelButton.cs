@@ -25,7 +25,6 @@ public class LevelButton : MonoBehaviour {
 	/// more.
 	/// </summary>
 	void Awake () {
-		PlayerPrefs.SetInt("completed", 10);
 		if(level > 1 && PlayerPrefs.GetInt("completed", 0) < (level-1)){
 			unlocked = false;
 			// Disable Text Component

@@ -63,7 +63,14 @@ public class LevelsMenu : BaseMenu {
         {
             GameBillingManagerExample.init();
         }
+
+		GooglePlayConnection.ActionPlayerConnected += OnPlayerConnected;
     }
+
+	void OnDestroy()
+	{
+		GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
+	}
 
 	void Start(){
 		if (PlayerPrefs.GetInt ("promo", 0) != 1) {

@@ -28,7 +28,7 @@ public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>
 {
 	string interstitialUnit;
 	bool interstitialLoaded;
-	List<string> testDevices = new List<string>();
+	HashSet<string> testDevices = new HashSet<string>();
 
 	public event Action OnInterstitialOpened;
 
