@@ -397,7 +397,7 @@ public static class Scenes
 	// group 0: planes, 1: land vehicles, 2: boats with two or four cannons
 	static GameObject Vehicle(int group, int index, GameObject bullet, GameObject missile)
 	{
-		string[][] names = { new[] { "Fighter", "Bomber" }, new[] { "Jeep", "Tank" }, new[] { "Gunboat", "Cruiser" } };
+		string[][] names = { new[] { "Jet", "Stormer" }, new[] { "Jeep", "Rover" }, new[] { "Gunboat", "Cruiser" } };
 		Type controller = group == 0 ? typeof(AirController) : typeof(LandController);
 		GameObject go = Make(names[group][index], null, typeof(Rigidbody), typeof(MeshRenderer), typeof(BoxCollider), typeof(AudioSource), controller);
 		go.tag = "Player";
@@ -418,6 +418,8 @@ public static class Scenes
 			int cannons = group == 1 ? 1 : 2 + 2 * index;
 			land.vehicleType = group == 1 ? LandController.VehicleType.Land : (LandController.VehicleType)(1 + index);
 			land.cannonObjects = Enumerable.Range(0, cannons).Select(i => Make("Cannon" + i, go.transform).transform).ToArray();
+			for (int i = 0; i < cannons; i++)
+				land.cannonObjects[i].localPosition = new Vector3(i % 2 == 0 ? -0.3f : 0.3f, 0.3f, 0.6f - 0.4f * i);
 			mounts = land.cannonObjects;
 			land.rotateWheels = group == 1;
 			land.frontLeftWheel = Make("FrontLeftWheel", go.transform).transform;
