@@ -136,6 +136,8 @@ public static class Program
 		RectTransform rect = go.transform as RectTransform;
 		if (rect == null)
 			line += " at " + go.transform.position + (go.transform.eulerAngles == Vector3.zero ? "" : " turned " + go.transform.eulerAngles);
+		else if (rect.anchoredPosition.x != 0f || rect.anchoredPosition.y != 0f)
+			line += " at " + rect.anchoredPosition;
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			if (c is Text)
@@ -152,6 +154,8 @@ public static class Program
 				line += " life " + ((BaseEnemy)c).life;
 			else if (c is Light)
 				line += " intensity " + ((Light)c).intensity;
+			else if (c is ParticleSystem && ((ParticleSystem)c).isPlaying)
+				line += " playing";
 			else if (c is Renderer && !((Renderer)c).enabled)
 				line += " hidden";
 		}

@@ -166,6 +166,8 @@ namespace UnityEngine
 		{
 			foreach (Animation animation in playing.ToArray())
 			{
+				if (animation.destroyed)
+					playing.Remove(animation);
 				if (animation.destroyed || !animation.gameObject.activeInHierarchy)
 					continue;
 				animation.time += dt;
