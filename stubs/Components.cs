@@ -55,7 +55,8 @@ namespace UnityEngine
 
 		internal override void AfterCopy() { material = new Material { color = material.color }; }
 
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		// a unit cube scaled by the transform
+		public Bounds bounds { get { return new Bounds { size = transform.lossyScale }; } }
 
 		public bool isVisible
 		{

@@ -284,8 +284,6 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center, size;
-
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+		public Vector3 size;
 	}
 }
