@@ -17,7 +17,7 @@ namespace UnityEngine
 		public RigidbodyInterpolation interpolation;
 		Vector3 force;
 
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+		public Quaternion rotation { get { return transform.rotation; } }
 
 		public void AddForce(Vector3 force) { this.force += force; }
 
