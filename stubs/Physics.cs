@@ -59,13 +59,12 @@ namespace UnityEngine
 
 		// the nearest point of the shape to p
 		internal abstract Vector3 Closest(Vector3 p);
-		internal abstract float Radius { get; }
 		internal abstract bool Hit(Ray ray, out float distance);
 
 		internal bool Overlaps(Collider other)
 		{
 			if (other is SphereCollider)
-				return (Closest(other.transform.position) - other.transform.position).magnitude < other.Radius;
+				return (Closest(other.transform.position) - other.transform.position).magnitude < ((SphereCollider)other).Radius;
 			if (this is SphereCollider)
 				return other.Overlaps(this);
 			Vector3 ha = ((BoxCollider)this).Half, hb = ((BoxCollider)other).Half, d = transform.position - other.transform.position;
@@ -77,7 +76,7 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f;
 
-		internal override float Radius
+		internal float Radius
 		{
 			get
 			{
@@ -113,8 +112,6 @@ namespace UnityEngine
 				return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
 			}
 		}
-
-		internal override float Radius { get { return 0f; } }
 
 		internal override Vector3 Closest(Vector3 p)
 		{
