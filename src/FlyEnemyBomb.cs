@@ -13,6 +13,8 @@ public class FlyEnemyBomb : BaseEnemy
 
 	protected override void Update()
 	{
+		base.Update();
+
 		if (!gamePlay.isPlaying() || !mainRenderer.isVisible)
 			return;
 
