@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -19,7 +20,7 @@ public class AirController : BaseController
 
 	private Vector3 movePoint = Vector3.zero;
 
-	private Vector3 oldPoint = Vector3.zero;
+	private Dictionary<int, Vector3> oldPoints = new Dictionary<int, Vector3>();
 
 
 
@@ -47,7 +48,7 @@ public class AirController : BaseController
 				if (touch.phase == TouchPhase.Began) {
 					// The drag starts from the vehicle's current position, not from the touched
 					// point, so a new touch never makes the plane jump.
-					oldPoint = this.getWorldPoint(touch.position);
+					oldPoints[touch.fingerId] = this.getWorldPoint(touch.position);
 					movePoint = this.transform.position;
 					this.isMoving = true;
 				} else if (touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved) {
@@ -55,11 +56,13 @@ public class AirController : BaseController
 
 					// Only the finger's world-space change moves the target. For example, a finger
 					// moving from (2,0,5) to (3,0,5) shifts movePoint one unit along x.
+					Vector3 oldPoint;
+					oldPoints.TryGetValue(touch.fingerId, out oldPoint);
 					movePoint += currentPoint - oldPoint;
-					oldPoint = currentPoint;
+					oldPoints[touch.fingerId] = currentPoint;
 
 				}
-			} else {
+			} else if (!System.Array.Exists(Input.touches, t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)) {
 				this.isMoving = false;
 			}
 

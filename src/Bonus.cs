@@ -36,6 +36,7 @@ public class Bonus : MonoBehaviour
 		if (Physics.CheckCapsule(transform.position + capsuleSize, transform.position - capsuleSize, renderer.bounds.size.x / 2f - 0.1f, LayerMask.GetMask("Player")))
 		{
 			GetBonus();
+			return;
 		}
 		
 		// A bonus 2 units past the camera's lower bound is treated as missed; missed stars count 5

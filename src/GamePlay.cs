@@ -219,8 +219,7 @@ public class GamePlay : MonoBehaviour
 			this.audio.Play();
 		
 		
-		// GameObject.Find returns only active objects, so a second call here would throw once
-		// startText is hidden.
+		// GameObject.Find returns only active objects, so this runs once, while startText shows.
 		GameObject.Find("startText").SetActive(false);
 		
 		ingamePanel.blocksRaycasts = true;
@@ -235,8 +234,8 @@ public class GamePlay : MonoBehaviour
 		{
 			foreach (Touch t in Input.touches)
 			{
-				// Only the Began check matters here; a touch that began starts the game.
-				if (t.phase != TouchPhase.Stationary && t.phase != TouchPhase.Moved && t.phase == TouchPhase.Began)
+				// Only the Began check matters here; the first touch that began starts the game.
+				if (gameState == GameState.Intro && t.phase != TouchPhase.Stationary && t.phase != TouchPhase.Moved && t.phase == TouchPhase.Began)
 					InitGame();
 			}
 		}

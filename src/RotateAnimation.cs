@@ -14,11 +14,13 @@ public class RotateAnimation : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // Once set to -1, sign is never reset to 1, so switching direction back to Right at
-        // runtime keeps rotating left.
         if (direction == Direction.Left)
         {
             sign = -1;
+        }
+        else
+        {
+            sign = 1;
         }
         foreach (GameObject obj in objects)
         {

@@ -24,7 +24,10 @@ public class LevelTests : Play
 		Run("wait 1");
 		Assert.Equal(cameraZ, Camera.main.transform.position.z);
 
-		Begin();
+		// two fingers that touch in the same frame start it once
+		Host.Frame(1f / 60, new[] { new Touch { fingerId = 8, position = new Vector2(200, 400), phase = TouchPhase.Began },
+			new Touch { fingerId = 9, position = new Vector2(280, 400), phase = TouchPhase.Began } });
+		Assert.DoesNotContain("exception", Printed);
 		Assert.Equal((1f, 1f), (Time.timeScale, Get<Light>("Sun").intensity));
 		Assert.Null(Get("startText"));
 		Assert.Contains("sound GamePlay plays", Printed);
@@ -76,6 +79,14 @@ public class LevelTests : Play
 		Assert.InRange(Player.transform.eulerAngles.z, 330f, 359f);
 		Run("touch ended 340 300", "wait 1");
 		Assert.True(Player.transform.eulerAngles.z < 1f || Player.transform.eulerAngles.z > 359f);
+
+		// each finger drags by its own moves, and steering lasts while one is still down
+		float x = Player.transform.position.x;
+		Run("touch began 240 300 1", "touch began 40 300 2", "touch moved 340 300 1", "wait 0.3");
+		Assert.True(Player.transform.position.x > x + 0.5f);
+		x = Player.transform.position.x;
+		Run("touch ended 40 300 2", "touch moved 440 300 1", "wait 0.3");
+		Assert.True(Player.transform.position.x > x + 0.5f);
 	}
 
 	[Fact]
