@@ -219,7 +219,7 @@ public class GamePlay : MonoBehaviour
 			this.audio.Play();
 		
 		
-		// GameObject.Find returns only active objects, so this runs once, while startText shows.
+		// GameObject.Find returns only active objects, so this must run once, while startText shows.
 		GameObject.Find("startText").SetActive(false);
 		
 		ingamePanel.blocksRaycasts = true;
@@ -234,7 +234,7 @@ public class GamePlay : MonoBehaviour
 		{
 			foreach (Touch t in Input.touches)
 			{
-				// Only the Began check matters here; the first touch that began starts the game.
+				// Of the touches that began in one frame, only the first starts the game.
 				if (gameState == GameState.Intro && t.phase != TouchPhase.Stationary && t.phase != TouchPhase.Moved && t.phase == TouchPhase.Began)
 					InitGame();
 			}
