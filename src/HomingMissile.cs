@@ -92,7 +92,7 @@ public class HomingMissile : BaseBullet {
 
 	protected override void HideBullet(){
 			base.HideBullet ();
-			((MeshRenderer)GetComponentInChildren<MeshRenderer> ()).enabled = false;
+			GetComponentInChildren<MeshRenderer> ().enabled = false;
 			GetComponentInChildren<ParticleSystem> ().emissionRate = 0;
 			Destroy (gameObject, 2);
 	}

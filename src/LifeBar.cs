@@ -20,7 +20,7 @@ public class LifeBar : MonoBehaviour {
     public void ShowPercentage(float life) {
         // maxLife must be set through SetMaxLife before use; the cast truncates, e.g. 33 of 200
         // life gives 16.
-        int percents=(int)(((float)life / maxLife) * 100);
+        int percents=(int)((life / maxLife) * 100);
         percentsText.text = percents.ToString();
     }
 }
