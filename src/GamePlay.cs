@@ -291,11 +291,11 @@ public class GamePlay : MonoBehaviour
 		
 		if (chance >= 10 && chance <= 12)
 		{
-			GameObject bonus = Instantiate(lifePrefab, new Vector3(enemyPosition.x, player.position.y, enemyPosition.z), Quaternion.Euler(0f, -180f, 0f)) as GameObject;
+			Instantiate(lifePrefab, new Vector3(enemyPosition.x, player.position.y, enemyPosition.z), Quaternion.Euler(0f, -180f, 0f));
 		}
 		else if (chance >= 30 && chance <= 31)
 		{
-			GameObject bonus = Instantiate(speedPrefab, new Vector3(enemyPosition.x, player.position.y, enemyPosition.z), Quaternion.Euler(0f, 180f, 0f)) as GameObject;
+			Instantiate(speedPrefab, new Vector3(enemyPosition.x, player.position.y, enemyPosition.z), Quaternion.Euler(0f, 180f, 0f));
 		}
 		else if (chance >= 50 && chance <= 55)
 		{
@@ -346,7 +346,7 @@ public class GamePlay : MonoBehaviour
 		ingamePanel.alpha = paused ? 0 : 1;
 		ingamePanel.blocksRaycasts = !paused;
 
-		pausePanel.gameObject.SetActive(paused ? true : false);
+		pausePanel.gameObject.SetActive(paused);
 		pausePanel.alpha = paused ? 1 : 0;
 		pausePanel.blocksRaycasts = paused;
 
@@ -526,7 +526,7 @@ public class GamePlay : MonoBehaviour
 
 			// "Stars" is the spendable balance while "stars_earned" only grows and feeds the
 			// leaderboard.
-			UnityEngine.PlayerPrefs.SetInt("Stars", UnityEngine.PlayerPrefs.GetInt("Stars", 0) + earnedStars);
+			PlayerPrefs.SetInt("Stars", PlayerPrefs.GetInt("Stars", 0) + earnedStars);
 			
 			// for ever
 			PlayerPrefs.SetInt("stars_earned", PlayerPrefs.GetInt("stars_earned", 0) + earnedStars);
