@@ -25,9 +25,9 @@ public class GameCamera : MonoBehaviour {
 		// Moving the camera to the level start's z and then adding the gap to the lower viewport
 		// edge puts the bottom of the view exactly on the level start.
 		transform.position = new Vector3 (transform.position.x, transform.position.y, levelStartPosition.position.z);
-		float cameraToLeveStartDistance = getLowerBound () - levelStartPosition.position.z;
+		float cameraToLevelStartDistance = getLowerBound () - levelStartPosition.position.z;
 
-		transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z + cameraToLeveStartDistance);
+		transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z + cameraToLevelStartDistance);
 
 		// Bound colliders must be placed after the camera has been repositioned, since they are
 		// computed from its final view.
