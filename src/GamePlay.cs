@@ -235,7 +235,7 @@ public class GamePlay : MonoBehaviour
 			foreach (Touch t in Input.touches)
 			{
 				// Of the touches that began in one frame, only the first starts the game.
-				if (gameState == GameState.Intro && t.phase != TouchPhase.Stationary && t.phase != TouchPhase.Moved && t.phase == TouchPhase.Began)
+				if (gameState == GameState.Intro && t.phase == TouchPhase.Began)
 					InitGame();
 			}
 		}
